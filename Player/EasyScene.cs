@@ -243,8 +243,9 @@ public static partial class Scenes
             m.putera_left = Flyer<Terafin_f>("putera_left");
             m.normal_right = Flyer<Terafin_f>("normal_right");
             m.normal_left = Flyer<Terafin_f>("normal_left");
-            m.hard_right = Flyer<shooter_script>("hard_right", s => s.misile = missile);
-            m.hard_left = Flyer<shooter_script>("hard_left", s => s.misile = missile);
+            // The UFOs keep their prefab's x and z: they come in from either side.
+            m.hard_right = Flyer<shooter_script>("hard_right", s => UFO(s, missile, -38, 90));
+            m.hard_left = Flyer<shooter_script>("hard_left", s => UFO(s, missile, 38, -90));
         });
     }
 
@@ -267,6 +268,13 @@ public static partial class Scenes
         T script = g.AddComponent<T>();
         fill?.Invoke(script);
         return Prefab(g);
+    }
+
+    static void UFO(shooter_script ufo, GameObject missile, float x, float heading)
+    {
+        ufo.misile = missile;
+        ufo.transform.position = new Vector3(x, 0, 25);
+        ufo.transform.rotation = Quaternion.Euler(0, heading, 0);
     }
 
     static GameObject Plane(string name, bool left)
