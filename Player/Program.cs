@@ -53,6 +53,9 @@ public static class Program
             output.WriteLine("[error] no scene " + sceneName + "; the build has " + string.Join(", ", BuildScenes));
             return 2;
         }
+        // As the game's settings screen does: the chosen port, opened by SerialManage on scene start.
+        SerialManage.comPortStr = com ?? string.Empty;
+        SerialManage.COMSetflag = com != null;
         Host.LoadScene(sceneName);
 
         string line;

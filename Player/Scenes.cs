@@ -43,6 +43,9 @@ public static partial class Scenes
                 miyasuku.SwitchBox box = miyasuku.SwitchBox.Instance;
                 yield return "switch box " + (box.IsOpened ? "open" : "closed") + ", output " + (box.OutputState ? "on" : "off") + ", switched " + box.SwitchCount + " times";
             }
+            if (g.GetComponent<SerialManage>() != null && SerialManage.comPortStr != "")
+                yield return "serial " + SerialManage.comPortStr + " " + (SerialManage.Decport != null && SerialManage.Decport.IsOpen ? "open" : "closed") + " inVal=" + SerialManage.inVal + " inMeanVal=" + SerialManage.inMeanVal
+                    + " inDiffVal=" + SerialManage.inDiffVal + " inThreshold=" + SerialManage.inThreshold + " inSwitchState=" + SerialManage.inSwitchState;
             if (g.GetComponent<Toggle_script>() != null) yield return "toggle " + (g.GetComponent<Toggle_script>().toggle.GetComponent<Toggle>().isOn ? "on" : "off") + ", SwichMode " + Toggle_script.SwichMode;
         }
     }

@@ -89,9 +89,19 @@ public class SerialManage : MonoBehaviour
     {
         try
         {
+            // The port the settings chose, with the port's default settings.
+            if (Decport == null)
+                Decport = new SerialPort(comPortStr);
             Thread.Sleep(10);  //USBのチャタリングの為
+            isRunning = true;
+            // Every scene's SerialManage shares the port; only the one that opens it starts the
+            // receive thread, so a scene load adds no second reader.
             if (!Decport.IsOpen)
+            {
                 Decport.Open();
+                thread = new Thread(ThreadWork) { IsBackground = true };
+                thread.Start();
+            }
         }
         catch (Exception e)
         {
