@@ -7,6 +7,7 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.StandIn;
 using UnityEngine.UI;
+using VolumetricFogAndMist;
 
 public static partial class Scenes
 {
@@ -43,6 +44,10 @@ public static partial class Scenes
                 miyasuku.SwitchBox box = miyasuku.SwitchBox.Instance;
                 yield return "switch box " + (box.IsOpened ? "open" : "closed") + ", output " + (box.OutputState ? "on" : "off") + ", switched " + box.SwitchCount + " times";
             }
+            VolumetricFog fog = g.GetComponent<VolumetricFog>();
+            if (fog != null && fog == VolumetricFog.instance)
+                yield return "fog blur " + (fog.fogBlur ? "on" : "off") + ", " + VolumetricFog.FogAreas.Count + " fog areas, light 0 at " + fog.pointLights[0].transform.position;
+            if (g.name == "Elephant") yield return "Elephant shadows " + g.GetComponent<Renderer>().shadowCastingMode;
             if (g.GetComponent<Toggle_script>() != null) yield return "toggle " + (g.GetComponent<Toggle_script>().toggle.GetComponent<Toggle>().isOn ? "on" : "off") + ", SwichMode " + Toggle_script.SwichMode;
         }
     }
