@@ -7,6 +7,7 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.StandIn;
 using UnityEngine.UI;
+using VolumetricFogAndMist;
 
 public static partial class Scenes
 {
@@ -46,6 +47,10 @@ public static partial class Scenes
             if (g.GetComponent<SerialManage>() != null && SerialManage.comPortStr != "")
                 yield return "serial " + SerialManage.comPortStr + " " + (SerialManage.Decport != null && SerialManage.Decport.IsOpen ? "open" : "closed") + " inVal=" + SerialManage.inVal + " inMeanVal=" + SerialManage.inMeanVal
                     + " inDiffVal=" + SerialManage.inDiffVal + " inThreshold=" + SerialManage.inThreshold + " inSwitchState=" + SerialManage.inSwitchState;
+            VolumetricFog fog = g.GetComponent<VolumetricFog>();
+            if (fog != null && fog == VolumetricFog.instance)
+                yield return "fog blur " + (fog.fogBlur ? "on" : "off") + ", " + VolumetricFog.FogAreas.Count + " fog areas, light 0 at " + fog.pointLights[0].transform.position;
+            if (g.name == "Elephant") yield return "Elephant shadows " + g.GetComponent<Renderer>().shadowCastingMode;
             if (g.GetComponent<Toggle_script>() != null) yield return "toggle " + (g.GetComponent<Toggle_script>().toggle.GetComponent<Toggle>().isOn ? "on" : "off") + ", SwichMode " + Toggle_script.SwichMode;
         }
     }
