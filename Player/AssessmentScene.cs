@@ -13,7 +13,7 @@ public static partial class Scenes
 
         Material red = Mat("red", new Color(1, 0, 0)), green = Mat("green", new Color(0, 1, 0)), blue = Mat("blue", new Color(0, 0, 1));
         Material clear = Mat("balloon_Clear", new Color(1, 1, 1, 0));
-        GameObject[] balloons = Balloons(red);
+        GameObject[] balloons = Balloons(red, false);
         With<TargetCreate_assessment>(Obj("TargetCreate_assessment"), t =>
         {
             t.target_original_red = balloons[0];

@@ -15,7 +15,13 @@ public static partial class Scenes
             : typeof(T) == typeof(MouseHit_easy) ? new Vector3(2f, 1.7f, 1f) : new Vector3(1f, 1.1f, 1f);
         GameObject marker = Obj("Gobj", new Vector3(100, 100, 100));
         Body(marker);
-        var parts = (marker, Block("Cube", size, false), Block(hinged, size, true), Clip("block_se"),
+        // The scripts count the Cube-tagged blocks at start less the block templates that stand in
+        // their scene, just out of view: MouseHit's plain one and both of MouseHit_easy's; the rest
+        // are prefabs.
+        GameObject cube = Block("Cube", size, false), cylinder = Block(hinged, size, true);
+        if (typeof(T) == typeof(MouseHit_Hard)) Prefab(cube);
+        if (typeof(T) != typeof(MouseHit_easy)) Prefab(cylinder);
+        var parts = (marker, cube, cylinder, Clip("block_se"),
             Wall("wall1", new Vector3(-11, -3, 5)), Wall("wall2", new Vector3(11, -3, 5)), Wall("wall3", new Vector3(0, -9, 5)),
             Label("Text", 60, 1000).gameObject);
 
@@ -53,7 +59,7 @@ public static partial class Scenes
         return wall;
     }
 
-    /// <summary>A block prefab left of the view: the scripts' offsets of x 10..28 bring the grid in.</summary>
+    /// <summary>A block template left of the view: the scripts' offsets of x 10..28 bring the grid in.</summary>
     static GameObject Block(string name, Vector3 size, bool hinged)
     {
         GameObject block = Obj(name, new Vector3(-19, 2.6f, 5));
@@ -63,7 +69,7 @@ public static partial class Scenes
         block.AddComponent<BoxCollider>();
         block.AddComponent<Cubes_manager>();
         if (hinged) block.AddComponent<HingeJoint>();
-        return Prefab(block);
+        return block;
     }
 
     static void StartScene()

@@ -14,7 +14,7 @@ public static partial class Scenes
 
         Material red = Mat("red", new Color(1, 0, 0)), green = Mat("green", new Color(0, 1, 0)), blue = Mat("blue", new Color(0, 0, 1));
         Material clear = Mat("balloon_Clear", new Color(1, 1, 1, 0));
-        GameObject[] balloons = Balloons(red);
+        GameObject[] balloons = Balloons(red, true);
         With<Create_Target>(Obj("Create_Target"), c =>
         {
             c.target_original_red = balloons[0];
@@ -152,8 +152,11 @@ public static partial class Scenes
         return Prefab(shot);
     }
 
-    /// <summary>The red, blue and green balloon prefabs; each counts two Target objects.</summary>
-    internal static GameObject[] Balloons(Material material)
+    /// <summary>
+    /// The red, blue and green balloon prefabs; each counts two Target objects. A drifting balloon
+    /// has ball_F, which enables its collider; the assessment's stay on their grid slot.
+    /// </summary>
+    internal static GameObject[] Balloons(Material material, bool drifting)
     {
         GameObject[] balloons = new GameObject[3];
         string[] names = { "balloon_red", "balloon_blue", "balloon_green" };
@@ -162,11 +165,11 @@ public static partial class Scenes
             GameObject root = Obj(names[i]);
             root.tag = "Target";
             root.AddComponent<Target_Manager>();
-            root.AddComponent<ball_F>().ball = root;
+            if (drifting) root.AddComponent<ball_F>().ball = root;
             root.AddComponent<Rigidbody>().useGravity = false;
             SphereCollider sphere = root.AddComponent<SphereCollider>();
             sphere.radius = 1f;
-            sphere.enabled = false;
+            sphere.enabled = !drifting;
             GameObject main = Obj("balloon main", Vector3.zero, root.transform);
             main.tag = "Target";
             main.AddComponent<MeshRenderer>().sharedMaterial = material;

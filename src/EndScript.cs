@@ -263,15 +263,15 @@ public class EndScript : MonoBehaviour
                 Arrow_right = target_create.transform.Find("Arrow (4)").gameObject;
 
                 target_create.transform.position = new Vector3(TargetCreate_assessment.pos_array[i].x - 0.1f, TargetCreate_assessment.pos_array[i].y, 5.46f);
-                // The z argument is depth from the camera and gets the same 5.46 as the balloons'
-                // z.
-                Vector3 touchPoint = Camera.main.ScreenToWorldPoint(new Vector3(TargetCreate_assessment.Gc_x[i], TargetCreate_assessment.Gc_y[i], 5.46f));
+                // The z argument is depth from the camera: the balloons' plane at z 5.46 lies 5.46
+                // minus the camera's z away.
+                Vector3 touchPoint = Camera.main.ScreenToWorldPoint(new Vector3(TargetCreate_assessment.Gc_x[i], TargetCreate_assessment.Gc_y[i], 5.46f - Camera.main.transform.position.z));
                 // Using the same z for the look point keeps the arrow turning within the target
                 // plane.
                 target_create.transform.LookAt(new Vector3(touchPoint.x, touchPoint.y, 5.46f));
 
 
-                Vector3 point_mouse = Camera.main.ScreenToWorldPoint(new Vector3(TargetCreate_assessment.Gc_x[i], TargetCreate_assessment.Gc_y[i], 5.46f));
+                Vector3 point_mouse = Camera.main.ScreenToWorldPoint(new Vector3(TargetCreate_assessment.Gc_x[i], TargetCreate_assessment.Gc_y[i], 5.46f - Camera.main.transform.position.z));
                 // This is a planar distance with z ignored, e.g. an offset of 3 by 4 units gives
                 // 5.
                 distance = Mathf.Sqrt((point_mouse.x - target_create.transform.position.x) * (point_mouse.x - target_create.transform.position.x) + (point_mouse.y - target_create.transform.position.y) * (point_mouse.y - target_create.transform.position.y));

@@ -80,7 +80,7 @@ public class MouseHit_easy : MonoBehaviour
         // GetKey fires every frame the key is held.
         if (Input.GetKey(KeyCode.R))
         {
-            UnityEngine.SceneManagement.SceneManager.LoadScene("EasyScene");
+            UnityEngine.SceneManagement.SceneManager.LoadScene("EasyBlockScene");
         }
 
 

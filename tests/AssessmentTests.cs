@@ -20,15 +20,7 @@ public class AssessmentTests
     [Fact]
     public void FifteenBalloonsOneAtATimeEachLoggedThenTheMeanAimIsMarkedNearOrFar()
     {
-        var commands = new List<string> { "mouse 960 540", "key Alpha0", "wait 0.02", "release Alpha0", "wait 4", "show" };
-        // The gaze wanders a little around the centre, on a beat other than the balloons' 5 s.
-        for (int i = 0; i < 26; i++)
-        {
-            commands.Add("mouse " + (940 + i % 3 * 20) + " " + (530 + i % 2 * 20));
-            commands.Add("wait 2.9");
-        }
-        commands.Add("show");
-        string output = Play.Run("TitleScene --seed 1", commands.ToArray());
+        string output = Play.Run("TitleScene --seed 1", Assessment());
         string[] shows = output.Split("scene AssessmentScene time").Skip(1).ToArray();
 
         Assert.Equal(2, Regex.Matches(shows[0], "^Target ", RegexOptions.Multiline).Count);
@@ -42,8 +34,9 @@ public class AssessmentTests
 
         Assert.Contains("complete=1", shows.Last());
         Assert.Contains("Title[t]", shows.Last());
-        // Only the centre slot lies within 4 units of an aim near the centre.
-        Assert.Contains("14 pointTexture_red, 15 point, 1 pointTexture_blue", shows.Last());
+        // The one balloon looked away from is far; the others, looked at until they popped, are near.
+        Assert.Contains("14 pointTexture_blue, 15 point, 1 pointTexture_red", shows.Last());
+        Assert.Contains("text Clear Text: Score:15", shows.Last());
         // Each slot's aim marker sits on the mean of its logged samples.
         var aims = Host.Draws.Where(d => d.text == "point").ToArray();
         for (int k = 0; k < 15; k++)
@@ -53,6 +46,26 @@ public class AssessmentTests
             Assert.Equal(samples.Average(s => s[0]), aims[k].rect.x + 5, 2);
             Assert.Equal(samples.Average(s => s[1]), 1080 - aims[k].rect.y - 5, 2);
         }
+    }
+
+    /// <summary>Looks at each balloon as it comes, so it pops, but away from the eighth, which stays its 5 s.</summary>
+    static IEnumerable<string> Assessment()
+    {
+        yield return "mouse 960 540";
+        yield return "key Alpha0";
+        yield return "wait 0.02";
+        yield return "release Alpha0";
+        yield return "wait 2.1";
+        yield return "show";
+        for (int k = 1; k <= 15; k++)
+        {
+            Assert.Equal(k, TargetCreate_assessment.arraycount);
+            UnityEngine.GameObject balloon = UnityEngine.GameObject.FindGameObjectsWithTag("Target").First(g => g.GetComponent<Target_Manager>() != null);
+            yield return k == 8 ? "mouse 100 100" : Play.Aim(balloon);
+            while (TargetCreate_assessment.arraycount == k) yield return "wait 0.1";
+        }
+        yield return "wait 0.1";
+        yield return "show";
     }
 
     [Fact]

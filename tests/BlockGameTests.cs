@@ -21,7 +21,9 @@ public class BlockGameTests
     [Fact]
     public void PointingClearsEveryBlockHingedOnesAfter50FramesThenTheWallsDrop()
     {
-        var grid = Cubes(Play.Run("EasyBlockScene --seed 1", "wait 0.02", "show"));
+        var cubes = Cubes(Play.Run("EasyBlockScene --seed 1", "wait 0.02", "show"));
+        var grid = cubes.Where(b => b.name.EndsWith("(Clone)")).ToList();
+        Assert.Equal(47, cubes.Count);
         Assert.Equal(45, grid.Count);
         var hinged = grid.Where(b => b.name == "Cube_cylin_easy(Clone)").OrderBy(b => b.y).ToList();
         Assert.NotEmpty(hinged);
@@ -30,6 +32,7 @@ public class BlockGameTests
         var commands = new List<string> { "wait 0.02" };
         foreach (var b in grid.OrderBy(b => b.y))
         {
+            if (b == grid.OrderBy(b => b.y).Last()) commands.Add("show");
             commands.Add(Mouse(b));
             // 49 aimed frames hold a hinged block; the 50th lets it go.
             commands.AddRange(hinged.Contains(b) ? new[] { "wait 0.98", "show", "wait 0.04" } : new[] { "wait 0.02" });
@@ -41,6 +44,7 @@ public class BlockGameTests
         string[] shows = output.Split("scene EasyBlockScene time").Skip(1).ToArray();
         for (int k = 0; k < hinged.Count; k++) Assert.Contains(hinged[k], Cubes(shows[k]));
         Assert.Equal(45, Regex.Matches(output, @"\[sound\] block_se").Count);
+        Assert.Contains("complete=0", shows[^2]);
         Assert.Contains("complete=1", shows.Last());
         Assert.True(GameObject.Find("wall3").transform.position.y < -10);
     }

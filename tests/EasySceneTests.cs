@@ -115,7 +115,7 @@ public class EasySceneTests
         Assert.Contains(missiles, m => !m.glow.activeSelf);
         yield return "wait 0.4";
         Assert.Equal(1, Manager.Complete_flag);
-        Assert.Empty(GameObject.FindGameObjectsWithTag("Target").Where(g => g.name != "Sphere (1)"));
+        Assert.DoesNotContain(GameObject.FindGameObjectsWithTag("Target"), g => g.name != "Sphere (1)");
         Assert.False(GameObject.Find("Shooter").GetComponent<MouseTgt>().enabled);
         Assert.False(GameObject.Find("GeroShooter").GetComponent<MultiShooter>().enabled);
         yield return "show";
