@@ -7,38 +7,28 @@ public static partial class Scenes
     static void AssessmentScene()
     {
         CameraAndManager();
-        GameObject det = DetPrefab();
-        GameObject shooter = Shooter(det);
-        GameObject gero = shooter.transform.Find("GeroShooter").gameObject;
-
-        Material red = Mat("red", new Color(1, 0, 0)), green = Mat("green", new Color(0, 1, 0)), blue = Mat("blue", new Color(0, 0, 1));
-        Material clear = Mat("balloon_Clear", new Color(1, 1, 1, 0));
-        GameObject[] balloons = Balloons(red, false);
+        BalloonParts p = BalloonParts.Build(false);
         With<TargetCreate_assessment>(Obj("TargetCreate_assessment"), t =>
         {
-            t.target_original_red = balloons[0];
-            t.target_original_blue = balloons[1];
-            t.target_original_green = balloons[2];
-            t.red = red;
-            t.green = green;
-            t.blue = blue;
-            t.balloon_ClearMaterial = clear;
-            t.Det = det;
+            t.target_original_red = p.balloons[0];
+            t.target_original_blue = p.balloons[1];
+            t.target_original_green = p.balloons[2];
+            t.red = p.red;
+            t.green = p.green;
+            t.blue = p.blue;
+            t.balloon_ClearMaterial = p.clear;
+            t.Det = p.det;
         });
-
-        Text cleartext = Label("Clear Text", 810, 600);
-        cleartext.enabled = false;
-        EndButtons(out GameObject restart, out GameObject title, out GameObject end);
         With<EndScript>(Label("Timer", 1560, 1000).gameObject, e =>
         {
             e.timertext = e.GetComponent<Text>();
-            e.cleartext = cleartext;
-            e.Shooter = shooter;
-            e.GeroShooter = gero;
-            e.Restart_Button = restart;
-            e.Title_Button = title;
-            e.End_Button = end;
-            e.Det = det;
+            e.cleartext = p.cleartext;
+            e.Shooter = p.shooter;
+            e.GeroShooter = p.gero;
+            e.Restart_Button = p.restart;
+            e.Title_Button = p.title;
+            e.End_Button = p.end;
+            e.Det = p.det;
             e.Arrow = ArrowPrefab();
             e.pointTexture = Tex("point");
             e.pointTexture_red = Tex("pointTexture_red");

@@ -8,44 +8,36 @@ public static partial class Scenes
     static void EasyScene()
     {
         GameObject cam = CameraAndManager();
-        GameObject det = DetPrefab();
-        GameObject shooter = Shooter(det);
-        GameObject gero = shooter.transform.Find("GeroShooter").gameObject;
-
-        Material red = Mat("red", new Color(1, 0, 0)), green = Mat("green", new Color(0, 1, 0)), blue = Mat("blue", new Color(0, 0, 1));
-        Material clear = Mat("balloon_Clear", new Color(1, 1, 1, 0));
-        GameObject[] balloons = Balloons(red, true);
+        BalloonParts p = BalloonParts.Build(true);
+        GameObject det = p.det;
         With<Create_Target>(Obj("Create_Target"), c =>
         {
-            c.target_original_red = balloons[0];
-            c.target_original_blue = balloons[1];
-            c.target_original_green = balloons[2];
-            c.red = red;
-            c.green = green;
-            c.blue = blue;
+            c.target_original_red = p.balloons[0];
+            c.target_original_blue = p.balloons[1];
+            c.target_original_green = p.balloons[2];
+            c.red = p.red;
+            c.green = p.green;
+            c.blue = p.blue;
         });
         // A clear balloon that only debug mode shows.
         GameObject clearBalloon = Obj("Sphere (1)", new Vector3(0, 6, 5.46f));
         clearBalloon.tag = "Target";
-        clearBalloon.AddComponent<MeshRenderer>().sharedMaterial = clear;
+        clearBalloon.AddComponent<MeshRenderer>().sharedMaterial = p.clear;
 
-        Text cleartext = Label("Clear Text", 810, 600);
-        cleartext.enabled = false;
-        EndButtons(out GameObject restart, out GameObject title, out GameObject end);
         GameObject pressEnter = Label("PressEnter", 810, 200, "Press Enter").gameObject;
         pressEnter.SetActive(false);
         GameObject timer = Label("Timer", 1560, 1000).gameObject;
         With<TimeCount>(timer, t =>
         {
-            t.cleartext = cleartext;
-            t.Shooter = shooter;
-            t.GeroShooter = gero;
-            t.Restart_Button = restart;
-            t.Title_Button = title;
-            t.End_Button = end;
+            t.cleartext = p.cleartext;
+            t.Shooter = p.shooter;
+            t.GeroShooter = p.gero;
+            t.Restart_Button = p.restart;
+            t.Title_Button = p.title;
+            t.End_Button = p.end;
             t.PressEnter = pressEnter;
             t.Det = det;
-            t.balloon_ClearMaterial = clear;
+            t.balloon_ClearMaterial = p.clear;
         });
         Label("Score", 60, 1000).gameObject.AddComponent<text_killnum>();
         Text level = Label("Level", 810, 1000);
@@ -94,6 +86,34 @@ public static partial class Scenes
         unused.AddComponent<ShooterRotate>();
         unused.AddComponent<Score_Manager>();
         unused.AddComponent<text_last_siblling>();
+    }
+
+    /// <summary>
+    /// What the balloon scenes share: the explosion, the shooter, the balloon prefabs and their
+    /// materials, the clear text and the end buttons.
+    /// </summary>
+    internal sealed class BalloonParts
+    {
+        public GameObject det, shooter, gero, restart, title, end;
+        public GameObject[] balloons;
+        public Material red, green, blue, clear;
+        public Text cleartext;
+
+        public static BalloonParts Build(bool drifting)
+        {
+            BalloonParts p = new BalloonParts { det = DetPrefab() };
+            p.shooter = Shooter(p.det);
+            p.gero = p.shooter.transform.Find("GeroShooter").gameObject;
+            p.red = Mat("red", new Color(1, 0, 0));
+            p.green = Mat("green", new Color(0, 1, 0));
+            p.blue = Mat("blue", new Color(0, 0, 1));
+            p.clear = Mat("balloon_Clear", new Color(1, 1, 1, 0));
+            p.balloons = Balloons(p.red, drifting);
+            p.cleartext = Label("Clear Text", 810, 600);
+            p.cleartext.enabled = false;
+            EndButtons(out p.restart, out p.title, out p.end);
+            return p;
+        }
     }
 
     /// <summary>The explosion: a flash that grows and goes.</summary>
