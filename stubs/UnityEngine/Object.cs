@@ -2,7 +2,6 @@
 // It renders nothing; it keeps the state the scripts read back. See StandIn.Host for the frame.
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine.StandIn;
 
 namespace UnityEngine
@@ -193,8 +192,6 @@ namespace UnityEngine
 
         public Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
 
-        public int childCount { get { return children.Count; } }
-
         /// <summary>Hangs this transform under p, keeping its local position, rotation and scale.</summary>
         public void SetParent(Transform p)
         {
@@ -221,8 +218,6 @@ namespace UnityEngine
         public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
 
         public Vector3 forward { get { return rotation * Vector3.forward; } }
-        public Vector3 up { get { return rotation * Vector3.up; } }
-        public Vector3 right { get { return rotation * Vector3.right; } }
 
         public Vector3 TransformPoint(Vector3 p) { return position + rotation * Vector3.Scale(lossyScale, p); }
 

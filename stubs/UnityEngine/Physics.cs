@@ -165,8 +165,6 @@ namespace UnityEngine
     {
         public Collider collider;
         public GameObject gameObject { get { return collider.gameObject; } }
-        public Transform transform { get { return collider.transform; } }
-        public Rigidbody rigidbody { get { return collider.attachedRigidbody; } }
     }
 
     public struct Ray
@@ -180,10 +178,7 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Collider collider;
-        public Vector3 point;
-        public float distance;
         public Rigidbody rigidbody { get { return collider.attachedRigidbody; } }
-        public Transform transform { get { return collider.transform; } }
     }
 
     public static class Physics
@@ -216,7 +211,7 @@ namespace UnityEngine
                 if (d >= 0 && d <= best)
                 {
                     best = d;
-                    hit = new RaycastHit { collider = c, distance = d, point = ray.origin + ray.direction * d };
+                    hit = new RaycastHit { collider = c };
                 }
             }
             return hit.collider != null;
