@@ -61,7 +61,8 @@ public class AssessmentTests
         {
             Assert.Equal(k, TargetCreate_assessment.arraycount);
             UnityEngine.GameObject balloon = UnityEngine.GameObject.FindGameObjectsWithTag("Target").First(g => g.GetComponent<Target_Manager>() != null);
-            yield return k == 8 ? "mouse 100 100" : Play.Aim(balloon);
+            UnityEngine.Vector3 at = UnityEngine.Camera.main.WorldToScreenPoint(balloon.transform.position);
+            yield return k == 8 ? "mouse " + (at.x < 960 ? 1900 : 20) + " " + (at.y < 540 ? 1060 : 20) : Play.Aim(balloon);
             while (TargetCreate_assessment.arraycount == k) yield return "wait 0.1";
         }
         yield return "wait 0.1";

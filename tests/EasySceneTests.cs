@@ -125,7 +125,7 @@ public class EasySceneTests
     public void GazeIsLoggedAndDrawnAsAHeatMapAfterTheRound()
     {
         string output = Play.Run("", Easy.Concat(new[] { "mouse 100 100", "wait 0.2", "mouse 1800 1000", "wait 0.2", "key S", "wait 0.04", "release S",
-            "wait 1.5", "show", "mouse 384 430", "wait 1.6" }));
+            "wait 2.5", "show", "mouse 384 430", "wait 1.6" }));
 
         string[] log = File.ReadAllLines(Directory.GetFiles(Path.Combine(Play.Dir, "log"), "EyeMoT3D_Game_00_*.csv").Single());
         string[] header = log[0].Split(',');
