@@ -9,7 +9,6 @@ public static partial class Scenes
     {
         GameObject cam = CameraAndManager();
         BalloonParts p = BalloonParts.Build(true);
-        GameObject det = p.det;
         With<Create_Target>(Obj("Create_Target"), c =>
         {
             c.target_original_red = p.balloons[0];
@@ -36,7 +35,7 @@ public static partial class Scenes
             t.Title_Button = p.title;
             t.End_Button = p.end;
             t.PressEnter = pressEnter;
-            t.Det = det;
+            t.Det = p.det;
             t.balloon_ClearMaterial = p.clear;
         });
         Label("Score", 60, 1000).gameObject.AddComponent<text_killnum>();
@@ -73,7 +72,7 @@ public static partial class Scenes
             c.wall5 = Obj("wall5", new Vector3(0, 0, 8));
         });
 
-        MovingTargets(det);
+        MovingTargets(p.det);
         GameObject noBulletHit = Obj("NoBulletHit", new Vector3(0, 0, -9.6f));
         noBulletHit.tag = "NoBulletHit";
         noBulletHit.layer = Physics.IgnoreRaycastLayer;
