@@ -127,7 +127,7 @@ public class EasySceneTests
         string output = Play.Run("", Easy.Concat(new[] { "mouse 100 100", "wait 0.2", "mouse 1800 1000", "wait 0.2", "key S", "wait 0.04", "release S",
             "wait 2.5", "show", "mouse 384 430", "wait 1.6" }));
 
-        string[] log = File.ReadAllLines(Directory.GetFiles(Path.Combine(Play.Dir, "log"), "EyeMoT3D_Game_00_*.csv").Single());
+        string[] log = File.ReadAllLines(Directory.GetFiles(Path.Combine(Play.Dir, "log"), "*.csv").Single());
         string[] header = log[0].Split(',');
         Assert.Equal(new[] { "1920", "1080" }, header.Take(2));
         Assert.Equal("30", header[3]);
