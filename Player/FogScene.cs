@@ -10,9 +10,7 @@ public static partial class Scenes
     /// </summary>
     static void FogScene()
     {
-        GameObject cam = Obj("Main Camera", new Vector3(0, 0, -10));
-        cam.tag = "MainCamera";
-        cam.AddComponent<Camera>();
+        GameObject cam = MainCamera();
         cam.AddComponent<MouseLook>();
         cam.AddComponent<CharacterController>();
         cam.AddComponent<SceneMaster>();

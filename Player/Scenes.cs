@@ -75,12 +75,19 @@ public static partial class Scenes
 
     internal static GameObject Prefab(GameObject root) { return Host.Prefab(root); }
 
-    /// <summary>The Main Camera at (0, 0, -10) looking along +z, and Manager: every scene has both.</summary>
-    internal static GameObject CameraAndManager()
+    /// <summary>The Main Camera at (0, 0, -10) looking along +z.</summary>
+    internal static GameObject MainCamera()
     {
         GameObject cam = Obj("Main Camera", new Vector3(0, 0, -10));
         cam.tag = "MainCamera";
         cam.AddComponent<Camera>();
+        return cam;
+    }
+
+    /// <summary>The Main Camera and Manager: every scene but FogScene has both.</summary>
+    internal static GameObject CameraAndManager()
+    {
+        GameObject cam = MainCamera();
         Obj("Manager").AddComponent<Manager>();
         return cam;
     }

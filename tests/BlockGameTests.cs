@@ -30,9 +30,10 @@ public class BlockGameTests
 
         // From the bottom row up, so falling blocks never pass in front of the next one.
         var commands = new List<string> { "wait 0.02" };
-        foreach (var b in grid.OrderBy(b => b.y))
+        var bottomUp = grid.OrderBy(b => b.y).ToList();
+        foreach (var b in bottomUp)
         {
-            if (b == grid.OrderBy(b => b.y).Last()) commands.Add("show");
+            if (b == bottomUp.Last()) commands.Add("show");
             commands.Add(Mouse(b));
             // 49 aimed frames hold a hinged block; the 50th lets it go.
             commands.AddRange(hinged.Contains(b) ? new[] { "wait 0.98", "show", "wait 0.04" } : new[] { "wait 0.02" });

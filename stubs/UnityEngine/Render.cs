@@ -188,7 +188,7 @@ namespace UnityEngine
     {
         public AudioClip clip;
 
-        public void Play() { Host.Say("[sound] " + (clip == null ? "(no clip)" : clip.name)); }
+        public void Play() { PlayOneShot(clip); }
 
         public void PlayOneShot(AudioClip oneShot) { Host.Say("[sound] " + (oneShot == null ? "(no clip)" : oneShot.name)); }
     }
