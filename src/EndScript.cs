@@ -177,6 +177,15 @@ public class EndScript : MonoBehaviour
                     {
                         Destroy(Bullet);
                     }
+
+                    for (int i = 0; i < TargetCreate_assessment.arraycount; i++)
+                    {
+                        if (TargetCreate_assessment.Gc_x != null)
+                        {
+                            TargetCreate_assessment.Gc_x[i] = TargetCreate_assessment.Gc_x[i] / TargetCreate_assessment.Gc_count[i];
+                            TargetCreate_assessment.Gc_y[i] = TargetCreate_assessment.Gc_y[i] / TargetCreate_assessment.Gc_count[i];
+                        }
+                    }
                 }
                 timertext.GetComponent<Text>().text = ("0.0s");
                 Manager.Complete_flag = 1;

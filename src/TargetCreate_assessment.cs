@@ -78,7 +78,10 @@ public class TargetCreate_assessment : MonoBehaviour
     {
         if (Manager.Game_level == "Assessment" && arraycount < 15)
         {
-            
+            if (sw != null)
+            {
+                sw.Close();
+            }
         }
 
     }
@@ -188,7 +191,8 @@ public class TargetCreate_assessment : MonoBehaviour
 
         }
 
-        if (Manager.Game_level == "Assessment")
+        // Nothing spawns or pulses once the round is complete.
+        if (Manager.Game_level == "Assessment" && Manager.Complete_flag == 0)
         {
             // The first spawn waits 2 s. Each spawn then sets limit to 5, so every balloon stays 5
             // s.
@@ -196,10 +200,11 @@ public class TargetCreate_assessment : MonoBehaviour
             {
 
                 // After the 15th balloon's interval, arraycount goes to 16, which EndScript treats
-                // as the end. That last balloon is left for EndScript's sweep.
+                // as the end. That last balloon is left for EndScript's sweep; its file is closed.
                 if (arraycount >= 15)
                 {
                     arraycount++;
+                    sw.Close();
                 }
                 else
                 {
@@ -324,7 +329,10 @@ public class TargetCreate_assessment : MonoBehaviour
                     Gc_x[arraycount-1] += Input.mousePosition.x;
                     Gc_y[arraycount-1] += Input.mousePosition.y;
                     Gc_count[arraycount-1] +=1;
-                    target_create.GetComponent<Target_Manager>().distance_sum += Mathf.Sqrt((posX_rand - Input.mousePosition.x) * (posX_rand - Input.mousePosition.x) + (posY_rand - Input.mousePosition.y) * (posY_rand - Input.mousePosition.y));
+                    // The pointer projected onto the balloons' plane, in world units like posX_rand
+                    // and posY_rand.
+                    Vector3 aim = Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, 5.46f - Camera.main.transform.position.z));
+                    target_create.GetComponent<Target_Manager>().distance_sum += Mathf.Sqrt((posX_rand - aim.x) * (posX_rand - aim.x) + (posY_rand - aim.y) * (posY_rand - aim.y));
                     target_create.GetComponent<Target_Manager>().distance_count += 1;
 
 

@@ -63,10 +63,35 @@ public class AssessmentTests
             UnityEngine.GameObject balloon = UnityEngine.GameObject.FindGameObjectsWithTag("Target").First(g => g.GetComponent<Target_Manager>() != null);
             UnityEngine.Vector3 at = UnityEngine.Camera.main.WorldToScreenPoint(balloon.transform.position);
             yield return k == 8 ? "mouse " + (at.x < 960 ? 1900 : 20) + " " + (at.y < 540 ? 1060 : 20) : Play.Aim(balloon);
+            if (k == 1)
+            {
+                // Sampled from 1 s on; looked at, its distance from the aim in world units is near 0.
+                yield return "wait 1.2";
+                Target_Manager sampled = balloon.GetComponent<Target_Manager>();
+                Assert.True(sampled.distance_count > 0);
+                Assert.InRange(sampled.distance_sum / sampled.distance_count, 0f, 0.05f);
+            }
             while (TargetCreate_assessment.arraycount == k) yield return "wait 0.1";
         }
         yield return "wait 0.1";
         yield return "show";
+    }
+
+    [Fact]
+    public void SEndsTheRoundAtOnceWithTheMeanAimOfTheBalloonsSoFarAndNoFurtherBalloon()
+    {
+        string output = Play.Run("TitleScene --seed 1", "mouse 320 300", "key Alpha0", "wait 0.02", "release Alpha0", "wait 3.5", "mouse 740 700", "wait 1",
+            "key S", "wait 0.04", "release S", "wait 0.1", "show");
+
+        Assert.Contains("complete=1", output);
+        Assert.DoesNotMatch("(?m)^Target balloon", output);
+        string file = Directory.GetFiles(Play.Dir, "*array*.csv").Single();
+        float[][] samples = Lines(file).Skip(1).Select(Numbers).ToArray();
+        Assert.Contains(samples, s => s[0] == 320);
+        Assert.Contains(samples, s => s[0] == 740);
+        var aim = Host.Draws.First(d => d.text == "point");
+        Assert.Equal(samples.Average(s => s[0]), aim.rect.x + 5, 2);
+        Assert.Equal(samples.Average(s => s[1]), 1080 - aim.rect.y - 5, 2);
     }
 
     [Fact]
