@@ -392,8 +392,8 @@ public class GazeView_Assessment : MonoBehaviour
         fi = new FileInfo("EyeMoT3D_Game_00_" + gamestarttime + ".csv");
         sw = fi.AppendText();
         sw.WriteLine(resolution[0].ToString() + "," + resolution[1].ToString() + "," + datacount.ToString() + "," + "30");
-        // One row fewer than the count given in the header.
-        for (int i = 0; i < countend - 1; i++)
+        // One row a sample, as many as the count given in the header.
+        for (int i = 0; i < countend; i++)
         {
             sw.Write(GameTime[i].ToString("f3"));
             sw.Write(",");

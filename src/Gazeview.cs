@@ -414,8 +414,8 @@ public class GazeView : MonoBehaviour
         sw = fi.AppendText();
         // Header row: screen width, screen height, sample count, then 30.
         sw.WriteLine(resolution[0].ToString() + "," + resolution[1].ToString() + "," + datacount.ToString() + "," + "30");
-        // Writes countend - 1 rows, one fewer than the sample count in the header.
-        for (int i = 0; i < countend - 1; i++)
+        // One row a sample, as many as the count in the header.
+        for (int i = 0; i < countend; i++)
         {
             // Three decimals, for example 1.2 becomes 1.200.
             sw.Write(GameTime[i].ToString("f3"));

@@ -15,9 +15,9 @@ public class ShotParticle_Scale : MonoBehaviour {
 		time = 0;
 
 
-		// Own forward is captured once; afterwards the line follows only the parent's rotation and
-		// position.
-		forwad = transform.forward;
+		// Own forward in the parent's space is captured once; afterwards the line follows only the
+		// parent's rotation and position.
+		forwad = transform.localRotation * Vector3.forward;
 		Quaternion rotate = transform.parent.rotation;
 		Vector3 ShootVec = rotate * forwad;
 		LR.SetPosition(0,transform.parent.position);

@@ -60,7 +60,7 @@ public class movetarget_create : MonoBehaviour {
 						target_create.transform.LookAt (new Vector3 (Random.Range (-1.0f, 1.0f), target_create.transform.position.y, Random.Range (-2.0f, 16.0f)));
 					}
 					else{//左に動かすもの
-						target_create = (GameObject)Instantiate(plane_right);
+						target_create = (GameObject)Instantiate(plane_left);
 						target_create.GetComponent<Target_Manager> ().target_BreakTime = 0.5f;
 						posZ_rand = Random.Range (-10.0f, 40.0f);
 						posY_rand = Random.Range (1.0f, 2.3f);

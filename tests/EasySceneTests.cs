@@ -36,7 +36,7 @@ public class EasySceneTests
     }
 
     [Fact]
-    public void ABalloonHeldForItsBreakTimePopsAndOneThatDriftsOutIsAMiss()
+    public void ABalloonHeldForItsBreakTimePopsOneThatDriftsOutIsAMissAndALeftMovingPlaneFliesIn()
     {
         string output = Play.Run("--seed 1", PopRound());
 
@@ -80,6 +80,9 @@ public class EasySceneTests
         Assert.Equal(2 * Balloons().Count, Manager.target_count);
         Assert.Equal("Score:1", GameObject.Find("Score").GetComponent<UnityEngine.UI.Text>().text);
         yield return "show";
+
+        for (int i = 0; i < 40 && !GameObject.FindGameObjectsWithTag("Target").Any(g => g.GetComponent<AddF_plane_left>() != null); i++) yield return "wait 0.5";
+        Assert.Contains(GameObject.FindGameObjectsWithTag("Target"), g => g.GetComponent<AddF_plane_left>() != null);
     }
 
     [Fact]
@@ -131,7 +134,7 @@ public class EasySceneTests
         string[] header = log[0].Split(',');
         Assert.Equal(new[] { "1920", "1080" }, header.Take(2));
         Assert.Equal("30", header[3]);
-        Assert.Equal(int.Parse(header[2]), log.Length);
+        Assert.Equal(int.Parse(header[2]), log.Length - 1);
         Assert.Contains("0.220,100,100", log);
         Assert.Contains("1800,1000", log.Last());
 
@@ -158,7 +161,7 @@ public class EasySceneTests
         foreach (string c in Easy) yield return c;
         Assert.Equal(new Color(1.1f, 0.1f, 0.1f), GameObject.Find("Shooter").GetComponent<BeamParam>().BeamColor);
         MultiShooter shooter = GameObject.Find("GeroShooter").GetComponent<MultiShooter>();
-        GameObject shot = Object.Instantiate(shooter.Shot, new Vector3(0, 0, 30), Quaternion.identity);
+        GameObject shot = Object.Instantiate(shooter.Shot, new Vector3(0, 0, 30), Quaternion.Euler(0, 90, 0));
         BeamParam beam = shot.GetComponent<BeamParam>();
         beam.BeamColor = new Color(0, 1, 0);
         beam.Scale = 2;
@@ -173,6 +176,7 @@ public class EasySceneTests
         Assert.Equal(1f, shot.transform.Find("Wave").GetComponent<MeshFilter>().mesh.vertices[1].x, 3);
         LineRenderer line = shot.GetComponentInChildren<LineRenderer>();
         float width = line.startWidth, length = (line.positions[1] - line.positions[0]).magnitude;
+        Assert.True(Vector3.Dot(shot.transform.forward, (line.positions[1] - line.positions[0]).normalized) > 0.99f, "the line leaves the shot's forward");
         Assert.True(det.transform.localScale.x > 0);
         yield return "wait 0.1";
         Assert.True(line.startWidth < width && (line.positions[1] - line.positions[0]).magnitude > length);
