@@ -32,6 +32,7 @@ public class Create_Target : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
+        start_time = Time.time;
         if(Manager.Game_level == "Easy"){
             GameObject[] gameObject = new GameObject[7];
             gameObject = GameObject.FindGameObjectsWithTag("Target");
@@ -49,9 +50,9 @@ public class Create_Target : MonoBehaviour
     void FixedUpdate()
     {
         //時間測定
-        timer = Time.time;
-        // Nothing spawns until Time.time passes 5 seconds. Time.time runs from application start
-        // and is not reset by scene loads.
+        timer = Time.time - start_time;
+        // Nothing spawns until 5 seconds after Start. Time.time runs from application start and is
+        // not reset by scene loads, so the scene's start time is taken off.
         if (timer <= 5.0f){
             return;
         } else { //生成開始
@@ -162,8 +163,7 @@ public class Create_Target : MonoBehaviour
 
                     //オブジェクトを生成
                     if(rand == 0){
-                        // With rand 0 here, the blue prefab is used with a 0.5 second break time.
-                        target_create = Instantiate(target_original_blue);
+                        target_create = Instantiate(target_original_red);
                         target_create.GetComponent<Target_Manager>().target_BreakTime = 0.5f;
                         target_create.transform.position = new Vector3 (posX_rand, posY_rand,posz_rand);
                         if(rand_color == 0){

@@ -25,6 +25,9 @@ public class MultiShooter : MonoBehaviour {
 			// The shot's BasicBullet touches the target, sends "9" and removes itself.
 			Instantiate (Shot.gameObject, pos, Quaternion.identity);
 			Destroy (MouseTgt.target.transform.root.gameObject);
+			// Destroy waits for the frame's end; the count starts over so that a second physics
+			// step in the same frame does not pop the target again.
+			target_manager.target_BreakCount = 0;
 			Manager.destroy_count += 1;
 			// Each target counts 2, as in Create_Target and ball_F.
 			Manager.target_count -= 2;

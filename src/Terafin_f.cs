@@ -8,10 +8,10 @@ public class Terafin_f : MonoBehaviour {
 
 	}
 	
-	// Update is called once per frame
-	void Update () {
-		// Force is added every frame, so speed keeps rising until the 50-unit bound destroys the
-		// object.
+	// FixedUpdate is called once per physics step
+	void FixedUpdate () {
+		// Force is added every physics step, so speed keeps rising until the 50-unit bound destroys
+		// the object.
 		GetComponent<Rigidbody> ().AddForce (this.transform.forward * 0.6f);
 
 		if (this.transform.position.x < -50.0f || this.transform.position.x > 50.0f) {

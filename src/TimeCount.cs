@@ -111,9 +111,8 @@ public class TimeCount : MonoBehaviour {
 				GetComponent<Text> ().text = "0.0s";
 				Manager.Complete_flag = 1;
 				cleartext.enabled = true;
-				// This path shows only destroy_count, without miss_destroycount, unlike the
-				// timeout path.
-				cleartext.text = "Score:" + Manager.destroy_count;
+				// Misses count against the score, as on the timeout path.
+				cleartext.text = "Score:" + (Manager.destroy_count + text_killnum.miss_destroycount);
 				Shooter.GetComponent<MouseTgt> ().enabled = false;
 				GeroShooter.GetComponent<MultiShooter> ().enabled = false;
 

@@ -56,6 +56,9 @@ public class ball_F : MonoBehaviour
                 
             }else{
                 Destroy(this.gameObject);
+                // Destroy waits for the frame's end; disabled, a second physics step in the same
+                // frame does not count the miss again.
+                enabled = false;
                 Manager.destroy_count += 1;
                 // Each target counts as 2 in target_count (Create_Target adds 2 per spawn), so a
                 // miss takes 2 back off.
@@ -71,6 +74,7 @@ public class ball_F : MonoBehaviour
                 
             }else{
                 Destroy(this.gameObject);
+                enabled = false;
                 Manager.destroy_count += 1;
                 Manager.target_count -= 2;
                 text_killnum.miss_destroycount -= 1;
