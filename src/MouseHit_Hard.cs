@@ -73,8 +73,8 @@ public class MouseHit_Hard : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // Resets clear_count before reloading, while the key is held.
-        if (Input.GetKey(KeyCode.R))
+        // Resets clear_count before reloading, once per press.
+        if (Input.GetKeyDown(KeyCode.R))
         {
             clear_count = 0;
             UnityEngine.SceneManagement.SceneManager.LoadScene("HardScene");

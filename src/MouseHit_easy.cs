@@ -77,8 +77,8 @@ public class MouseHit_easy : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // GetKey fires every frame the key is held.
-        if (Input.GetKey(KeyCode.R))
+        // GetKeyDown fires once per press.
+        if (Input.GetKeyDown(KeyCode.R))
         {
             UnityEngine.SceneManagement.SceneManager.LoadScene("EasyBlockScene");
         }

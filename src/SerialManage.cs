@@ -113,7 +113,7 @@ public class SerialManage : MonoBehaviour
     {
         try
         {
-            if (!Decport.IsOpen)
+            if (Decport.IsOpen)
             {
                 Decport.Close();
                 Decport.Dispose();

@@ -9,10 +9,10 @@ public class UnderCube_move : MonoBehaviour
     {
     }
 
-    // Update is called once per frame
-    void Update()
+    // FixedUpdate is called once per physics step
+    void FixedUpdate()
     {
-                // Each frame casts from the pointer into the scene, up to 1000 units.
+                // Each physics step casts from the pointer into the scene, up to 1000 units.
                 Ray ray;               // 光線のクラス
                 RaycastHit hit;        // 当たったオブジェクト情報
                 float maxDistance = 1000; // 光線の距離
