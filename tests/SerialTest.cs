@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Text;
@@ -30,22 +31,20 @@ public class SerialTest
                 while ((n = fromGame.Read(buffer, 0, buffer.Length)) > 0)
                     lock (received) received.Append(Encoding.ASCII.GetString(buffer, 0, n));
             });
-            // The device's lines come while the Player waits: a good one at about 1 s, a line
-            // with four commas at about 2.6 s.
-            Task.Run(() =>
-            {
-                Thread.Sleep(1000);
-                device.Write(Encoding.ASCII.GetBytes("512,500,12,30,1,\n"));
-                Thread.Sleep(1600);
-                device.Write(Encoding.ASCII.GetBytes("7,7,7,7,\n"));
-            });
             SerialManage.Decport = null;
 
             // Easy level from the title (a scene load: EasyScene's SerialManage shares the open
             // port); with seed 1 a balloon drifts under the pointer at (190, 705) and pops by 8.5 s.
-            string output = Play.Run("TitleScene --seed 1 --com " + game,
-                "key Alpha1", "wait 0.04", "release Alpha1", "mouse 190 705",
-                "wait 2", "show", "wait 1.5", "show", "wait 5", "show", "key Escape", "wait 0.1");
+            string output = Play.Run("TitleScene --seed 1 --com " + game, Commands());
+            // The device's lines come once the port is open: a good one, then one with four commas.
+            IEnumerable<string> Commands()
+            {
+                foreach (string c in new[] { "key Alpha1", "wait 0.04", "release Alpha1", "mouse 190 705" }) yield return c;
+                device.Write(Encoding.ASCII.GetBytes("512,500,12,30,1,\n"));
+                foreach (string c in new[] { "wait 2", "show" }) yield return c;
+                device.Write(Encoding.ASCII.GetBytes("7,7,7,7,\n"));
+                foreach (string c in new[] { "wait 1.5", "show", "wait 5", "show", "key Escape", "wait 0.1" }) yield return c;
+            }
 
             string[] shows = output.Split("scene EasyScene time ");
             Assert.Equal(4, shows.Length);
