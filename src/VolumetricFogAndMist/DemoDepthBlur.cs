@@ -5,8 +5,8 @@ namespace VolumetricFogAndMist {
 
         void Start() {
             // Throws at startup if no object named "Elephant" exists in the scene.
-            GameObject erlengy = GameObject.Find ("Elephant");
-            erlengy.GetComponent<Renderer> ().shadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.On;
+            GameObject elephant = GameObject.Find ("Elephant");
+            elephant.GetComponent<Renderer> ().shadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.On;
         }
 
         void Update () {
