@@ -19,7 +19,7 @@ public class BM_WaveEffect : MonoBehaviour {
 
 		// Pairs: even index on the inner ring at y 0, odd index on the outer ring at Height.
 		for (int i=0; i<vertices.Length; i=i+2){
-			float angle = (float)i / (float)vertices.Length * 2*Mathf.PI*2;
+			float angle = (float)i / vertices.Length * 2*Mathf.PI*2;
 			
 			// Inner radius: OutSize 2 and InSize 0.5 give 1; InSize is clamped to 0..1.
 			vertices[i].x = Mathf.Cos(angle) * Mathf.Lerp(0,OutSize,InSize);

@@ -100,7 +100,7 @@ public class EndScript : MonoBehaviour
                     foreach (GameObject GameObjectB in GameObjectA)
                     {
                         //GameObjectBから爆発エフェクトのインスタンスを作る
-                        GameObject GameObjectC = Instantiate(Det.gameObject, GameObjectB.GetComponent<Transform>().position, Quaternion.identity) as GameObject;
+                        GameObject GameObjectC = Instantiate(Det.gameObject, GameObjectB.GetComponent<Transform>().position, Quaternion.identity);
 
                         //GameObjectB自体とGameObjectBの親要素を破壊する
                         Destroy(GameObjectB.GetComponent<Transform>().root.gameObject);
@@ -160,7 +160,7 @@ public class EndScript : MonoBehaviour
                         if (GameObjectB.name != "Sphere (1)")
                         {
                             //GameObjectBから爆発エフェクトのインスタンスを作る
-                            GameObject GameObjectC = Instantiate(Det.gameObject, GameObjectB.GetComponent<Transform>().position, Quaternion.identity) as GameObject;
+                            GameObject GameObjectC = Instantiate(Det.gameObject, GameObjectB.GetComponent<Transform>().position, Quaternion.identity);
 
                             //GameObjectB自体とGameObjectBの親要素を破壊する
                             Destroy(GameObjectB.GetComponent<Transform>().root.gameObject);
@@ -216,7 +216,7 @@ public class EndScript : MonoBehaviour
                     if (GameObjectB.name != "Sphere (1)")
                     {
                         //GameObjectBから爆発エフェクトのインスタンスを作る
-                        GameObject GameObjectC = Instantiate(Det.gameObject, GameObjectB.GetComponent<Transform>().position, Quaternion.identity) as GameObject;
+                        GameObject GameObjectC = Instantiate(Det.gameObject, GameObjectB.GetComponent<Transform>().position, Quaternion.identity);
 
                         //GameObjectB自体とGameObjectBの親要素を破壊する
                         Destroy(GameObjectB.GetComponent<Transform>().root.gameObject);
@@ -266,7 +266,7 @@ public class EndScript : MonoBehaviour
             for (i = 0; i < 15; i++)
             {
 
-                target_create = Instantiate(Arrow) as GameObject;
+                target_create = Instantiate(Arrow);
                 Arrow1 = target_create.transform.Find("Arrow").gameObject;
                 Arrow_left = target_create.transform.Find("Arrow (3)").gameObject;
                 Arrow_right = target_create.transform.Find("Arrow (4)").gameObject;

@@ -41,7 +41,7 @@ public class MouseHit : MonoBehaviour
                 Dangle_flag[i, j] = Random.Range(0, 12);
                 if (Dangle_flag[i, j] == 2)
                 {
-                    Cubes[i, j] = Instantiate(original_cyl) as GameObject;
+                    Cubes[i, j] = Instantiate(original_cyl);
                     // For example, i = 16 and j = 7 give x 27.8 and y -6.8.
                     Cubes[i, j].transform.Translate(i * 1.1f + 10.2f, -j * 1.2f + 1.6f, -0.05f);
 
@@ -65,7 +65,7 @@ public class MouseHit : MonoBehaviour
                 }
                 else
                 {
-                    Cubes[i, j] = Instantiate(original) as GameObject;
+                    Cubes[i, j] = Instantiate(original);
                     Cubes[i, j].transform.Translate(i * 1.1f + 10.2f, -j *1.2f + 1.6f, 0.0f);
                 }
 

@@ -38,7 +38,7 @@ public class MouseHit_Hard : MonoBehaviour
                 Dangle_flag[i, j] = Random.Range(0, 12);
                 if (Dangle_flag[i, j] == 2)
                 {
-                    Cubes[i, j] = Instantiate(original_cyl) as GameObject;
+                    Cubes[i, j] = Instantiate(original_cyl);
                     // For example, i = 23 and j = 14 give x 28.4 and y -7.0.
                     Cubes[i, j].transform.Translate(i * 0.8f+10.0f, -j * 0.6f + 1.4f, -0.05f );
 
@@ -60,7 +60,7 @@ public class MouseHit_Hard : MonoBehaviour
                 }
                 else
                 {
-                    Cubes[i, j] = Instantiate(original) as GameObject;
+                    Cubes[i, j] = Instantiate(original);
                     Cubes[i, j].transform.Translate(i * 0.8f+10.0f, -j * 0.6f +1.4f, -0.01f);
                 }
             }

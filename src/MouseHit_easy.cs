@@ -39,7 +39,7 @@ public class MouseHit_easy : MonoBehaviour
                 Dangle_flag[i, j] = Random.Range(0, 12);
                 if (Dangle_flag[i, j] == 2)
                 {
-                    Cubes[i, j] = Instantiate(original_cyl) as GameObject;
+                    Cubes[i, j] = Instantiate(original_cyl);
                     // For example, i = 8 and j = 4 give x 27.5 and y -5.8.
                     Cubes[i, j].transform.Translate(i * 2.1f + 10.7f, -j * 1.8f + 1.4f, -0.06f);
 
@@ -63,7 +63,7 @@ public class MouseHit_easy : MonoBehaviour
                 }
                 else
                 {
-                    Cubes[i, j] = Instantiate(original) as GameObject;
+                    Cubes[i, j] = Instantiate(original);
                     Cubes[i, j].transform.Translate(i * 2.1f + 10.7f, -j * 1.8f + 1.4f, -0.01f);
                 }
             }

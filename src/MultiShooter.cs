@@ -20,7 +20,7 @@ public class MultiShooter : MonoBehaviour {
 		target_manager.target_BreakCount += Time.deltaTime;
 		if (target_manager.target_BreakCount >= target_manager.target_BreakTime) {
 			Vector3 pos = MouseTgt.target.transform.position;
-			GameObject go = Instantiate (Det.gameObject, pos, Quaternion.identity) as GameObject;
+			GameObject go = Instantiate (Det.gameObject, pos, Quaternion.identity);
 			Destroy (go.gameObject, 1.0f);
 			// The shot's BasicBullet touches the target, sends "9" and removes itself.
 			Instantiate (Shot.gameObject, pos, Quaternion.identity);

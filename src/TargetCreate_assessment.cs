@@ -145,7 +145,7 @@ public class TargetCreate_assessment : MonoBehaviour
                     // With int arguments the upper bound is excluded, so the colour index is 0, 1
                     // or 2.
                     rand_color = UnityEngine.Random.Range(0, 3);
-                    target_create = Instantiate(target_original_red) as GameObject;
+                    target_create = Instantiate(target_original_red);
                     target_create.GetComponent<Target_Manager>().target_BreakTime = 0.5f;
 
                     target_create.transform.position = new Vector3(posX_rand, posY_rand, 5.46f);
@@ -215,7 +215,7 @@ public class TargetCreate_assessment : MonoBehaviour
                     if (arraycount >= 1 && arraycount < 15 && target_create != null)
                     {
                         //GameObjectBから爆発エフェクトのインスタンスを作る
-                        GameObject GameObjectC = Instantiate(Det.gameObject, target_create.GetComponent<Transform>().position, Quaternion.identity) as GameObject;
+                        GameObject GameObjectC = Instantiate(Det.gameObject, target_create.GetComponent<Transform>().position, Quaternion.identity);
 
                         //震え開始を合図
                         SerialManage.Write("9");
@@ -253,7 +253,7 @@ public class TargetCreate_assessment : MonoBehaviour
                     sw.WriteLine(posX_rand + "," + posY_rand);
 
                     rand_color = UnityEngine.Random.Range(0, 3);
-                    target_create = Instantiate(target_original_red) as GameObject;
+                    target_create = Instantiate(target_original_red);
                     target_create.GetComponent<Target_Manager>().target_BreakTime = 1.5f;
                     // Balloons start at scale 0.4, and the pulse grows them from there.
                     target_create.transform.root.transform.Find("balloon main").transform.localScale = new Vector3(0.4f, 0.4f, 0.4f);

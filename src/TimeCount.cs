@@ -44,7 +44,7 @@ public class TimeCount : MonoBehaviour {
 					// Each target gets an effect at its position, removed after 1 second, and its
 					// root object is destroyed along with the target.
 					foreach(GameObject balloon in gameObjects1){
-						GameObject go = Instantiate (Det.gameObject, balloon.GetComponent<Transform> ().position, Quaternion.identity) as GameObject;
+						GameObject go = Instantiate (Det.gameObject, balloon.GetComponent<Transform> ().position, Quaternion.identity);
 						Destroy (balloon.GetComponent<Transform>().root.gameObject);//balloonの親オブジェクト
 						Destroy (balloon);
 						Destroy (go.gameObject, 1.0f);
@@ -96,7 +96,7 @@ public class TimeCount : MonoBehaviour {
                
 					foreach(GameObject balloon in gameObjects1){
 						if (balloon.name != "Sphere (1)") {
-							GameObject go = Instantiate (Det.gameObject, balloon.GetComponent<Transform> ().position, Quaternion.identity) as GameObject;
+							GameObject go = Instantiate (Det.gameObject, balloon.GetComponent<Transform> ().position, Quaternion.identity);
 							Destroy (balloon.GetComponent<Transform>().root.gameObject);//balloonの親オブジェクト
 							Destroy (balloon);
 							Destroy (go.gameObject, 1.0f);

@@ -49,7 +49,7 @@ public class movetarget_create : MonoBehaviour {
 				if(pos_rand == 0){
 					//右に動かすものが早くなる
 					if(Random.Range(0,2) == 1){
-						target_create = (GameObject)Instantiate(plane_right);
+						target_create = Instantiate(plane_right);
 						target_create.GetComponent<Target_Manager> ().target_BreakTime = 0.5f;
 						posZ_rand = Random.Range (-10.0f, 40.0f);
 						posY_rand = Random.Range (-15.0f, 10.0f);
@@ -60,7 +60,7 @@ public class movetarget_create : MonoBehaviour {
 						target_create.transform.LookAt (new Vector3 (Random.Range (-1.0f, 1.0f), target_create.transform.position.y, Random.Range (-2.0f, 16.0f)));
 					}
 					else{//左に動かすもの
-						target_create = (GameObject)Instantiate(plane_left);
+						target_create = Instantiate(plane_left);
 						target_create.GetComponent<Target_Manager> ().target_BreakTime = 0.5f;
 						posZ_rand = Random.Range (-10.0f, 40.0f);
 						posY_rand = Random.Range (1.0f, 2.3f);
@@ -78,7 +78,7 @@ public class movetarget_create : MonoBehaviour {
 				if(pos_rand == 0){
 					//右に動かすものが早くなる
 					if(Random.Range(0,2) == 1){
-						target_create = (GameObject)Instantiate(normal_right);
+						target_create = Instantiate(normal_right);
 						target_create.GetComponent<Target_Manager> ().target_BreakTime = 0.5f;
 						posZ_rand = Random.Range (3.0f, 25.0f);
 						posY_rand = Random.Range (1.0f, 2.3f);
@@ -89,7 +89,7 @@ public class movetarget_create : MonoBehaviour {
 						target_create.transform.LookAt (new Vector3 (Random.Range (-1.0f, 1.0f), target_create.transform.position.y, Random.Range (-2.0f, 16.0f)));
 					}
 					else{//左に動かすもの
-						target_create = (GameObject)Instantiate(putera_left);
+						target_create = Instantiate(putera_left);
 						target_create.GetComponent<Target_Manager> ().target_BreakTime = 0.5f;
 						posZ_rand = Random.Range (-10.0f, 15.0f);
 						posY_rand = Random.Range (1.0f, 2.3f);
@@ -101,7 +101,7 @@ public class movetarget_create : MonoBehaviour {
 					// This extra far-field target is rolled separately, so one Normal tick can
 					// spawn up to two targets.
 					if(Random.Range(0,2) == 1){
-						target_create = (GameObject)Instantiate(normal_right);
+						target_create = Instantiate(normal_right);
 						target_create.GetComponent<Target_Manager> ().target_BreakTime = 0.5f;
 						posZ_rand = Random.Range (80.0f, 90.0f);
 						posY_rand = Random.Range (1.0f, 2.3f);
@@ -112,7 +112,7 @@ public class movetarget_create : MonoBehaviour {
 				} else {
 					//右に動かすものが早くなる
 					if(Random.Range(0,2) == 1){
-						target_create = (GameObject)Instantiate(normal_left);
+						target_create = Instantiate(normal_left);
 						target_create.GetComponent<Target_Manager> ().target_BreakTime = 0.5f;
 						posZ_rand = Random.Range (-20.0f, 20.0f);
 						posY_rand = Random.Range (1.0f, 2.3f);
@@ -121,7 +121,7 @@ public class movetarget_create : MonoBehaviour {
 						target_create.transform.LookAt (new Vector3 (Random.Range (-1.0f, 10.0f), target_create.transform.position.y, Random.Range (-2.0f, 16.0f)));
 					}
 					else{//左に動かすもの
-						target_create = (GameObject)Instantiate(putera_left);
+						target_create = Instantiate(putera_left);
 						target_create.GetComponent<Target_Manager> ().target_BreakTime = 0.5f;
 						posZ_rand = Random.Range (-20.0f, 20.0f);
 						posY_rand = Random.Range (1.0f, 2.3f);
@@ -135,7 +135,7 @@ public class movetarget_create : MonoBehaviour {
 				set_time = Random.Range (3, 5) + Time.time;
 			} else if (Manager.Game_level == "Hard") {
 				if(pos_rand == 0){//無限に変わらないが・・・
-					target_create = (GameObject)Instantiate(hard_right);
+					target_create = Instantiate(hard_right);
 					target_create.GetComponent<Target_Manager> ().target_BreakTime = 0.5f;
 					posZ_rand = Random.Range (0.0f, 5.0f);
 					posY_rand = Random.Range (0.0f, 5.0f);
@@ -144,7 +144,7 @@ public class movetarget_create : MonoBehaviour {
 					target_create.transform.position = new Vector3 (target_create.transform.position.x , posY_rand, target_create.transform.position.z + posZ_rand);
 
 				} else{
-					target_create = (GameObject)Instantiate(hard_left);
+					target_create = Instantiate(hard_left);
 					target_create.GetComponent<Target_Manager> ().target_BreakTime = 0.5f;
 					posZ_rand = Random.Range (0.0f, 5.0f);
 					posY_rand = Random.Range (0.0f, 5.0f);

@@ -44,7 +44,7 @@ public class shooter_script : MonoBehaviour
             timer2 = set_time2 - Time.time;
             if (shootflag == false&& timer2 < 0)
             {
-                target_create = (GameObject)Instantiate(misile);
+                target_create = Instantiate(misile);
                 target_create.SetActive(true);
 				target_create.GetComponent<Target_Manager> ().target_BreakTime = 0.5f;
                 target_create.transform.position = new Vector3(this.transform.position.x, this.transform.position.y, this.transform.position.z);
