@@ -131,7 +131,7 @@ public class EndScript : MonoBehaviour
                     }
 
                 }
-                timertext.GetComponent<Text>().text = ("0.0s");
+                timertext.GetComponent<Text>().text = "0.0s";
                 Manager.Complete_flag = 1;
                 cleartext.enabled = true;
                 // Only this end path adds text_killnum.miss_destroycount to the score.
@@ -187,7 +187,7 @@ public class EndScript : MonoBehaviour
                         }
                     }
                 }
-                timertext.GetComponent<Text>().text = ("0.0s");
+                timertext.GetComponent<Text>().text = "0.0s";
                 Manager.Complete_flag = 1;
                 cleartext.enabled = true;
                 cleartext.text = "Score:" + Manager.destroy_count;
@@ -244,7 +244,7 @@ public class EndScript : MonoBehaviour
                 }
 
             }
-            timertext.GetComponent<Text>().text = ("0.0s");
+            timertext.GetComponent<Text>().text = "0.0s";
             Manager.Complete_flag = 1;
             cleartext.enabled = true;
             cleartext.text = "Score:" + Manager.destroy_count;

@@ -41,6 +41,6 @@ public class ShotParticle_Scale : MonoBehaviour {
 		// frame, 2.25 units by then, times the parent's z scale.
 		width = Mathf.Lerp(width,0,time * time);
 		length += 0.1125f;
-		time += 1f / (20f);
+		time += 1f / 20f;
 	}
 }

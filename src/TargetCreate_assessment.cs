@@ -278,7 +278,7 @@ public class TargetCreate_assessment : MonoBehaviour
 
 
                     //経過時間
-                    EndScript.timer = (0);
+                    EndScript.timer = 0;
                     // This restarts EndScript's count at this spawn; the 1 s sampling delay and
                     // the 5 s limit both measure from here.
                     EndScript.set_time = Time.time;
@@ -348,8 +348,8 @@ public class TargetCreate_assessment : MonoBehaviour
                 if (flag == true)
                 {
                     limit = 5;
-                    EndScript.timer = (limit);
-                    EndScript.set_time = (0);
+                    EndScript.timer = limit;
+                    EndScript.set_time = 0;
                     start_flag = true;
                     flag = false;
                 }
