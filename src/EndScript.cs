@@ -39,7 +39,7 @@ public class EndScript : MonoBehaviour
     int i;
     int EndCount;
 
-    GameObject target_create;
+    GameObject arrow_create;
 
 
     private float max;
@@ -266,24 +266,24 @@ public class EndScript : MonoBehaviour
             for (i = 0; i < 15; i++)
             {
 
-                target_create = Instantiate(Arrow);
-                Arrow1 = target_create.transform.Find("Arrow").gameObject;
-                Arrow_left = target_create.transform.Find("Arrow (3)").gameObject;
-                Arrow_right = target_create.transform.Find("Arrow (4)").gameObject;
+                arrow_create = Instantiate(Arrow);
+                Arrow1 = arrow_create.transform.Find("Arrow").gameObject;
+                Arrow_left = arrow_create.transform.Find("Arrow (3)").gameObject;
+                Arrow_right = arrow_create.transform.Find("Arrow (4)").gameObject;
 
-                target_create.transform.position = new Vector3(TargetCreate_assessment.pos_array[i].x - 0.1f, TargetCreate_assessment.pos_array[i].y, 5.46f);
+                arrow_create.transform.position = new Vector3(TargetCreate_assessment.pos_array[i].x - 0.1f, TargetCreate_assessment.pos_array[i].y, 5.46f);
                 // The z argument is depth from the camera: the balloons' plane at z 5.46 lies 5.46
                 // minus the camera's z away.
                 Vector3 touchPoint = Camera.main.ScreenToWorldPoint(new Vector3(TargetCreate_assessment.Gc_x[i], TargetCreate_assessment.Gc_y[i], 5.46f - Camera.main.transform.position.z));
                 // Using the same z for the look point keeps the arrow turning within the target
                 // plane.
-                target_create.transform.LookAt(new Vector3(touchPoint.x, touchPoint.y, 5.46f));
+                arrow_create.transform.LookAt(new Vector3(touchPoint.x, touchPoint.y, 5.46f));
 
 
                 Vector3 point_mouse = Camera.main.ScreenToWorldPoint(new Vector3(TargetCreate_assessment.Gc_x[i], TargetCreate_assessment.Gc_y[i], 5.46f - Camera.main.transform.position.z));
                 // This is a planar distance with z ignored, e.g. an offset of 3 by 4 units gives
                 // 5.
-                distance = Mathf.Sqrt((point_mouse.x - target_create.transform.position.x) * (point_mouse.x - target_create.transform.position.x) + (point_mouse.y - target_create.transform.position.y) * (point_mouse.y - target_create.transform.position.y));
+                distance = Mathf.Sqrt((point_mouse.x - arrow_create.transform.position.x) * (point_mouse.x - arrow_create.transform.position.x) + (point_mouse.y - arrow_create.transform.position.y) * (point_mouse.y - arrow_create.transform.position.y));
                 point_distance[i] = distance;
 
                 float dist = distance / 6;
@@ -296,7 +296,7 @@ public class EndScript : MonoBehaviour
                     // The shaft moves by half the offset so its middle lies between target and
                     // aim. It then stretches along local y by the distance, e.g. scale y 1 becomes
                     // 2.5 for 2.5 units.
-                    Arrow1.transform.position = new Vector3(Arrow1.transform.position.x + (point_mouse.x - target_create.transform.position.x) / 2, Arrow1.transform.position.y + (point_mouse.y - target_create.transform.position.y) / 2, Arrow1.transform.position.z);
+                    Arrow1.transform.position = new Vector3(Arrow1.transform.position.x + (point_mouse.x - arrow_create.transform.position.x) / 2, Arrow1.transform.position.y + (point_mouse.y - arrow_create.transform.position.y) / 2, Arrow1.transform.position.z);
                     Arrow1.transform.Translate(-1 * Vector3.up * Arrow_left.transform.localScale.y / 2);
                     Arrow1.transform.localScale = new Vector3(Arrow1.transform.localScale.x, Arrow1.transform.localScale.y * distance, Arrow1.transform.localScale.z);
 

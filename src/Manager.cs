@@ -91,19 +91,19 @@ public class Manager : MonoBehaviour {
         if (Input.GetKeyDown(KeyCode.Alpha4))
         {
             Demo_flag = 1;
-            // The int overload of Range excludes the top, so tmp is 0, 1 or 2, one per level.
-            int tmp = Random.Range(0, 3);
-            if (tmp == 0){
+            // The int overload of Range excludes the top, so rand is 0, 1 or 2, one per level.
+            int rand = Random.Range(0, 3);
+            if (rand == 0){
                 Game_level = "Normal";
                 SceneManager.LoadScene("EasyScene");
             }
 
-            if (tmp == 1) {
+            if (rand == 1) {
                 Game_level = "Easy";
                 SceneManager.LoadScene("EasyScene");
             }
 
-            if (tmp == 2) {
+            if (rand == 2) {
                 Game_level = "Hard";
                 SceneManager.LoadScene("EasyScene");
             }
