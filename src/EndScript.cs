@@ -286,7 +286,6 @@ public class EndScript : MonoBehaviour
                 distance = Mathf.Sqrt((point_mouse.x - arrow_create.transform.position.x) * (point_mouse.x - arrow_create.transform.position.x) + (point_mouse.y - arrow_create.transform.position.y) * (point_mouse.y - arrow_create.transform.position.y));
                 point_distance[i] = distance;
 
-                float dist = distance / 6;
 
 
                 // Under 4 units the arrow spans from target to aim point. OnGUI uses the same

@@ -14,7 +14,6 @@ public class ball_F : MonoBehaviour
     {
         moveX_rand = 0f;
         moveY_rand = Random.Range(2f,5f);
-        Quaternion q = ball.GetComponent<Transform>().rotation;
         
         if(Manager.Game_level == "Easy"){
             // Aims at a point x 0, y 2 to 5, z 5.46, then pushes once with force 120. The push
