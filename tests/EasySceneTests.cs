@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>EasyScene: operator keys (J2), the balloon round (J3), moving targets (J4), the gaze record (J5), effects (J10), end buttons (J12).</summary>
+/// <summary>EasyScene: operator keys, the balloon round, moving targets, the gaze record, effects, end buttons.</summary>
 public class EasySceneTests
 {
     static readonly string[] Easy = { "key Alpha1", "wait 0.04", "release Alpha1" };

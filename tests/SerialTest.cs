@@ -7,7 +7,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using Xunit;
 
-/// <summary>J8 through the Player's --com, with a socat pseudo-terminal pair standing in for the device.</summary>
+/// <summary>The serial device through the Player's --com, with a socat pseudo-terminal pair standing in for the device.</summary>
 public class SerialTest
 {
     [Fact]

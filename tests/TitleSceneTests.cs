@@ -1,7 +1,7 @@
 using System.Text.RegularExpressions;
 using Xunit;
 
-/// <summary>TitleScene: the gaze menu (J1), the switch box (J9), the toggle and full screen (J12).</summary>
+/// <summary>TitleScene: the gaze menu, the switch box, the toggle and full screen.</summary>
 public class TitleSceneTests
 {
     // The menu row is 250 by 120 pixels at y 300: Normal from x 460, Demo from 1360, Exit from 1660.
